@@ -14,8 +14,7 @@ namespace ScanClientInstaller
             try
             {
                 strDirectoryPath = System.Reflection.Assembly.GetExecutingAssembly().CodeBase;
-                strDirectoryPath = strDirectoryPath.Substring(8).Replace("/", @"\");
-                strDirectoryPath = strDirectoryPath.Substring(0, strDirectoryPath.LastIndexOf(@"\")) + @"\Temporary";
+                strDirectoryPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(strDirectoryPath).LocalPath), "Temporary");
 
                 blnEx = System.IO.Directory.Exists(strDirectoryPath);
                 if (blnEx == false)
