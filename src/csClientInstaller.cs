@@ -13,7 +13,7 @@ namespace ScanClientInstaller
             bool blnEx;
             try
             {
-                strDirectoryPath = System.Reflection.Assembly.GetExecutingAssembly().CodeBase;
+                strDirectoryPath = System.Reflection.Assembly.GetExecutingAssembly().EscapedCodeBase;
                 strDirectoryPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(strDirectoryPath).LocalPath), "Temporary");
 
                 blnEx = System.IO.Directory.Exists(strDirectoryPath);

@@ -15,7 +15,7 @@ public class csClientInstallerTests
 
     static string CopyProgram()
     {
-        string strFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        string strFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "#" + Path.GetRandomFileName())).FullName;
         File.Copy(typeof(csClientInstaller).Assembly.Location, strFolder + "/ScanClientInstaller.exe");
         return strFolder;
     }
